@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a clean world: its own save folder, no preferences, no singletons, and
+/// drives the example's scenes with the example's commands.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly StringWriter output = new StringWriter();
+
+    protected GameTest()
+    {
+        Engine.dataPath = Directory.CreateTempSubdirectory("dragon-test").FullName;
+        DataController.dataController = null;
+        GameData.currentGame = new GameData();
+        Vuforia.BehaviourComponentFactory.Instance = null;
+    }
+
+    public void Dispose() { Directory.Delete(Engine.dataPath, true); }
+
+    protected static string SavePath => Path.Combine(Engine.dataPath, "savedGame.ad");
+
+    protected static GameData Saved => JsonUtility.FromJson<GameData>(File.ReadAllText(SavePath));
+
+    protected static GameData Data => DataController.dataController.userData;
+
+    /// <summary>Starts the game at the Menu, then runs the commands.</summary>
+    protected void Start(params string[] commands)
+    {
+        Program.Start();
+        Play(commands);
+    }
+
+    protected void Play(params string[] commands)
+    {
+        foreach (string command in commands) Assert.True(Program.Execute(command, output));
+        Assert.Equal("", output.ToString());
+    }
+
+    protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+    protected static string TextOf(string name) => Get<UnityEngine.UI.Text>(name).text;
+}
