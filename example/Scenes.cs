@@ -292,7 +292,7 @@ public static class Scenes
         enabler.delay = 0.5f;
 
         GameObject fish = Obj("PatrolFish", null, 0, 3);
-        for (int i = 0; i < 3; i++) Obj("Waypoint_" + i, fish, i, 0);
+        for (int i = 0; i < 3; i++) Obj("Waypoint_" + i, fish, i == 0 ? 0 : 1, i == 2 ? 1 : 0);
         WaypointMovement patrol = fish.AddComponent<WaypointMovement>();
         patrol._waypointBehaviour = WaypointMovement._behaviourEnum.Return;
         patrol._numberOfWaypoints = 3;
@@ -317,6 +317,7 @@ public static class Scenes
         Trigger("TriggerTester", 16, 0).AddComponent<triggerTester>();
         ExitTrigger exit = Trigger("ExitTrigger", 20, 0).AddComponent<ExitTrigger>();
         exit.scene = "Aquarium";
+        exit.spawnInScene = 1;
         exit.gameController = gameController.gameObject;
     }
 }

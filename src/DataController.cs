@@ -112,6 +112,7 @@ public class DataController : MonoBehaviour {
 		if(!hasFocus){
 			saveData();
 			stopMusic();
+			musicPlaying = -1;
 		}else{
 			playMusic();
 		}

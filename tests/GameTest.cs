@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,21 @@ public abstract class GameTest : IDisposable
     }
 
     protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+    protected static bool Active(string name) => GameObject.Find(name) != null;
+
+    protected static Vector3 Position(string name) => GameObject.Find(name).transform.position;
+
+    /// <summary>Moves an object, as the physics the host lacks would.</summary>
+    protected static void Place(string name, float x, float y) { GameObject.Find(name).transform.position = new Vector3(x, y, name == "Dragon" ? 0.5f : 0); }
+
+    protected static Animator AnimatorOf(string name) => GameObject.Find(name).GetComponentInChildren<Animator>();
+
+    protected static DragonController Dragon => Get<DragonController>("Dragon");
+
+    /// <summary>The name of the answer button whose text (or child text) is the given one.</summary>
+    protected static string AnswerWith(string prefix, string text) =>
+        prefix + "ABCD".First(c => GameObject.Find(prefix + c).GetComponentInChildren<UnityEngine.UI.Text>().text == text);
 
     protected static string TextOf(string name) => Get<UnityEngine.UI.Text>(name).text;
 }
