@@ -56,9 +56,12 @@ public abstract class GameTest : IDisposable
 
     protected static DragonController Dragon => Get<DragonController>("Dragon");
 
-    /// <summary>The name of the answer button whose text (or child text) is the given one.</summary>
-    protected static string AnswerWith(string prefix, string text) =>
-        prefix + "ABCD".First(c => GameObject.Find(prefix + c).GetComponentInChildren<UnityEngine.UI.Text>().text == text);
+    /// <summary>The name of an answer button whose text (or child text) is, or is not, the given one.</summary>
+    protected static string AnswerWith(string prefix, string text) => prefix + "ABCD".First(c => AnswerText(prefix + c) == text);
+
+    protected static string AnswerOtherThan(string prefix, string text) => prefix + "ABCD".First(c => AnswerText(prefix + c) != text);
+
+    static string AnswerText(string name) => GameObject.Find(name).GetComponentInChildren<UnityEngine.UI.Text>().text;
 
     protected static string TextOf(string name) => Get<UnityEngine.UI.Text>(name).text;
 }
