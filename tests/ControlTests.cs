@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -29,9 +28,7 @@ public class ControlTests : GameTest
     [Fact]
     public void UnlockedButtonsShowOnTheFreeSideAndDashAndBashShareOneCooldown()
     {
-        GameData game = new GameData();
-        game.dragonData.ablt_dash = true;
-        File.WriteAllText(SavePath, JsonUtility.ToJson(game));
+        SaveGame(game => game.dragonData.ablt_dash = true);
         PlayerPrefs.SetInt("dialogShown50", 1);
         Start("scene Level1", "frames 1");
         Drag(3, 300, 10);

@@ -28,6 +28,14 @@ public abstract class GameTest : IDisposable
 
     protected static GameData Saved => JsonUtility.FromJson<GameData>(File.ReadAllText(SavePath));
 
+    /// <summary>Writes a save file of a new game with the given changes, as an earlier run left it.</summary>
+    protected static void SaveGame(Action<GameData> change)
+    {
+        GameData game = new GameData();
+        change(game);
+        File.WriteAllText(SavePath, JsonUtility.ToJson(game));
+    }
+
     protected static GameData Data => DataController.dataController.userData;
 
     /// <summary>Starts the game at the Menu, then runs the commands.</summary>

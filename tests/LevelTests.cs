@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,11 +6,12 @@ public class LevelTests : GameTest
     [Fact]
     public void TheLevelPlacesTheDragonAtTheSavedSpawnWithItsAgeAndShowsTheDashDialogOnce()
     {
-        GameData game = new GameData();
-        game.dragonData.spawnID = 1;
-        game.dragonData.age = 40;
-        game.dragonData.ablt_dash = true;
-        File.WriteAllText(SavePath, JsonUtility.ToJson(game));
+        SaveGame(game =>
+        {
+            game.dragonData.spawnID = 1;
+            game.dragonData.age = 40;
+            game.dragonData.ablt_dash = true;
+        });
         Start("scene Level1");
         Assert.Equal(new Vector3(10, 0, 0.5f), Position("Dragon"));
         Assert.Equal(new Vector3(10, 0, 0.5f), Position("CameraController"));

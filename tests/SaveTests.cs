@@ -7,11 +7,12 @@ public class SaveTests : GameTest
     [Fact]
     public void DataControllerWakesOnTheSaveFileAndSavesOnSceneChangeFocusLossAndQuit()
     {
-        GameData game = new GameData();
-        game.playerData.gems = 7;
-        game.dragonData.level = 2;
-        game.dragonData.lives = 1;
-        File.WriteAllText(SavePath, JsonUtility.ToJson(game));
+        SaveGame(game =>
+        {
+            game.playerData.gems = 7;
+            game.dragonData.level = 2;
+            game.dragonData.lives = 1;
+        });
         Start();
         Assert.Equal(7, Data.playerData.gems);
         Assert.Equal(2, Data.dragonData.level);

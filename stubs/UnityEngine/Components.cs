@@ -8,14 +8,14 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public float mass = 1;
         public float drag;
 
         /// <summary>A force over one physics step of 0.02 s.</summary>
         public void AddForce(Vector3 force) { velocity += force * 0.02f / mass; }
 
-        public void AddTorque(Vector3 torque) { angularVelocity += torque * 0.02f / mass; }
+        /// <summary>No rotation is simulated.</summary>
+        public void AddTorque(Vector3 torque) { }
     }
 
     public class Collider : Component { }
@@ -71,7 +71,7 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
-    public enum MaterialGlobalIlluminationFlags { None = 0, RealtimeEmissive = 1, BakedEmissive = 2, EmissiveIsBlack = 4 }
+    public enum MaterialGlobalIlluminationFlags { None = 0, RealtimeEmissive = 1 }
 
     public class Material : Object
     {

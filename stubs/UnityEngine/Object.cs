@@ -18,12 +18,8 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            Transform t = target is GameObject g ? g.transform : ((Component)target).transform;
-            while (t.parent != null) t = t.parent;
-            t.gameObject.persistent = true;
-        }
+        /// <summary>Keeps a root object through scene loads.</summary>
+        public static void DontDestroyOnLoad(Object target) { ((GameObject)target).persistent = true; }
     }
 
     public sealed class GameObject : Object
@@ -76,11 +72,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) { Engine.Send(this, methodName, Engine.NoArgument, true); }
 
         public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true); }
-
-        public void BroadcastMessage(string methodName)
-        {
-            if (!Engine.Broadcast(this, methodName)) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
     }
 
     public class Component : Object
@@ -93,8 +84,11 @@ namespace UnityEngine
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-        public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }
+
+        public void BroadcastMessage(string methodName)
+        {
+            if (!Engine.Broadcast(gameObject, methodName)) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
     }
 
     public class Behaviour : Component { }
@@ -152,7 +146,7 @@ namespace UnityEngine
 
     public enum Space { World, Self }
 
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+    public enum PrimitiveType { Sphere }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
