@@ -62,9 +62,9 @@ public static class Program
                 default: output.WriteLine("unknown command: " + w[0]); break;
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidOperationException)
+        catch (Exception e)
         {
-            output.WriteLine("cannot do '" + line + "': " + e.Message);
+            output.WriteLine("cannot do '" + line + "': " + (e.InnerException ?? e).Message);
         }
         return true;
     }

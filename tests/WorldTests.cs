@@ -40,14 +40,18 @@ public class EnemyTests : GameTest
 public class TriggerTests : GameTest
 {
     [Fact]
-    public void EnableParentWakesThePatrolAndEnableDisableObjectHidesOutsideItsLevels()
+    public void EnableParentWakesThePatrolAfterItsStartDelayAndEnableDisableObjectHidesOutsideItsLevels()
     {
-        Start("scene Level1", "frames 30");
+        Start("scene Level1");
+        Get<WaypointMovement>("PatrolFish").startDelay = 1;
+        Play("frames 30");
         Assert.Equal(new Vector3(0, 3, 0), Position("PatrolFish"));
         Assert.True(Active("OldSign"));
         Play("enter EnableParent Enemy", "frames 30");
         Assert.Equal(new Vector3(0, 3, 0), Position("PatrolFish"));
         Play("enter EnableParent Dragon", "frames 30");
+        Assert.Equal(new Vector3(0, 3, 0), Position("PatrolFish"));
+        Play("frames 3");
         Assert.NotEqual(new Vector3(0, 3, 0), Position("PatrolFish"));
         Play("call DataController completeLevel 2", "scene Level1", "frames 1");
         Assert.False(Active("OldSign"));

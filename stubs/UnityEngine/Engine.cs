@@ -37,6 +37,9 @@ namespace UnityEngine
             destroys.Clear();
             touches.Clear();
             mouseDown = false;
+            openedURL = null;
+            Application.targetFrameRate = -1;
+            Screen.sleepTimeout = 0;
             pendingLoad = -1;
             Time.time = 0;
             Time.timeScale = 1;
