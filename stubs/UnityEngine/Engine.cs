@@ -52,16 +52,21 @@ namespace UnityEngine
         /// <summary>Loads a scene at once, as the end of a frame does after a script asks for it.</summary>
         public static void Load(string scene)
         {
-            int index = Array.IndexOf(buildList, scene);
-            if (index < 0) Debug.LogError("Scene '" + scene + "' is not in the build list");
-            else Load(index, true);
+            int index = IndexOf(scene);
+            if (index >= 0) Load(index, true);
         }
 
         internal static void RequestLoad(string scene)
         {
+            int index = IndexOf(scene);
+            if (index >= 0) pendingLoad = index;
+        }
+
+        static int IndexOf(string scene)
+        {
             int index = Array.IndexOf(buildList, scene);
             if (index < 0) Debug.LogError("Scene '" + scene + "' is not in the build list");
-            else pendingLoad = index;
+            return index;
         }
 
         internal static void RequestLoad(int index) { pendingLoad = index; }
