@@ -151,7 +151,8 @@ namespace UnityEngine
 
         internal static void Send(GameObject g, string message, object value, bool requireReceiver)
         {
-            bool received = g.activeInHierarchy && g.components.ToList().Count(c => Call(c, message, value)) > 0;
+            bool received = false;
+            if (g.activeInHierarchy) foreach (Component c in g.components.ToList()) received |= Call(c, message, value);
             if (!received && requireReceiver) Debug.LogError("SendMessage " + message + " has no receiver!");
         }
 
@@ -180,7 +181,7 @@ namespace UnityEngine
                 method = t.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
             if (method == null) return false;
             ParameterInfo[] parameters = method.GetParameters();
-            object argument = value == NoArgument || value == null ? null : value;
+            object argument = value == NoArgument ? null : value;
             if (argument == null && parameters.Length == 1 && parameters[0].ParameterType.IsValueType)
                 argument = Activator.CreateInstance(parameters[0].ParameterType);
             try

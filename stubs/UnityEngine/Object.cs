@@ -129,22 +129,17 @@ namespace UnityEngine
             position = world;
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-        {
-            rotation = relativeTo == Space.Self ? rotation * Quaternion.Euler(xAngle, yAngle, zAngle) : Quaternion.Euler(xAngle, yAngle, zAngle) * rotation;
-        }
+        /// <summary>The scripts rotate and translate in their own space only (Space.Self).</summary>
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { rotation = rotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
 
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        }
+        public void Translate(Vector3 translation, Space relativeTo) { position += rotation * translation; }
 
         public IEnumerator<Transform> GetEnumerator() => children.ToList().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public enum PrimitiveType { Sphere }
 
