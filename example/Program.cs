@@ -58,7 +58,10 @@ public static class Program
                 case "exit": Engine.Trigger(Find(w[1]), Find(w[2]), false); break;
                 case "collide": Engine.Collide(Find(w[1]), Find(w[2])); break;
                 case "focus": Engine.Focus(w[1] == "on"); break;
-                case "show": Show(output); break;
+                case "show":
+                    if (w.Length > 1) Show(Find(w[1]), output);
+                    else Show(output);
+                    break;
                 default: output.WriteLine("unknown command: " + w[0]); break;
             }
         }
@@ -71,7 +74,7 @@ public static class Program
 
     static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
 
-    /// <summary>Calls a public method of a component on the object, as a scene event does.</summary>
+    /// <summary>Calls a public method of a component on the object, as a scene event does, and prints what it returns.</summary>
     static void Call(GameObject target, string method, string[] args, TextWriter output)
     {
         foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
@@ -80,7 +83,8 @@ public static class Program
             if (m == null) continue;
             object[] values = m.GetParameters().Select((p, i) => p.ParameterType == typeof(GameObject) ? Find(args[i])
                 : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-            m.Invoke(script, values);
+            object result = m.Invoke(script, values);
+            if (m.ReturnType != typeof(void)) output.WriteLine(method + ": " + result);
             return;
         }
         output.WriteLine("no method " + method + " with " + args.Length + " arguments on " + target.name);
@@ -92,7 +96,7 @@ public static class Program
         foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy))
         {
             Text text = g.GetComponent<Text>();
-            if (text != null) output.WriteLine("text " + g.name + ": " + text.text?.Replace("\n", " |"));
+            if (text != null) output.WriteLine(Describe(text));
             RectTransform rect = g.GetComponent<RectTransform>();
             if (rect != null) output.WriteLine("size " + g.name + ": " + rect.sizeDelta);
         }
@@ -107,6 +111,29 @@ public static class Program
             string[] names = { "adventure", "hub", "jingle", "end" };
             AudioSource[] music = { data.adventureMusic, data.hubMusic, data.jingle, data.endMusic };
             output.WriteLine("music: " + string.Join(" ", names.Where((n, i) => music[i].isPlaying)));
+        }
+        if (Engine.openedURL != null) output.WriteLine("website: " + Engine.openedURL);
+    }
+
+    /// <summary>One object: where it is, and what its components and its children's show or play.</summary>
+    static void Show(GameObject target, TextWriter output)
+    {
+        output.WriteLine(target.name + ": " + target.transform.position);
+        foreach (string line in target.GetComponentsInChildren<Component>().Select(Describe).Where(l => l != null)) output.WriteLine(line);
+    }
+
+    /// <summary>What a player sees or hears of a stand-in component, or null.</summary>
+    static string Describe(Component c)
+    {
+        string name = c.gameObject.name;
+        switch (c)
+        {
+            case Renderer r: return "renderer " + name + ": " + (r.enabled ? "shown" : "hidden") + ", material " + (r.sharedMaterial?.name ?? "none");
+            case Image image: return "image " + name + ": " + image.color;
+            case Animator animator: return "animator " + name + ": speed " + animator.speed.ToString("F2") + string.Concat(Engine.Parameters(animator).Select(p => ", " + p));
+            case AudioSource audio: return "audio " + name + ": " + (audio.isPlaying ? "playing" : "silent");
+            case Text text: return "text " + name + ": " + text.text?.Replace("\n", " |");
+            default: return null;
         }
     }
 }

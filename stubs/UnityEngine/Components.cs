@@ -45,8 +45,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        internal readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public float speed = 1;
 
         public void SetFloat(string name, float value) { floats[name] = value; }

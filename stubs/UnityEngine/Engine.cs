@@ -111,6 +111,10 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The parameters and triggers a script has set on the animator, as "name value".</summary>
+        public static IEnumerable<string> Parameters(Animator animator) =>
+            animator.floats.Select(p => p.Key + " " + p.Value.ToString("F2")).Concat(animator.bools.Select(p => p.Key + " " + p.Value));
+
         public static void Focus(bool hasFocus) { foreach (Component c in Live()) Call(c, "OnApplicationFocus", hasFocus); }
 
         public static void Quit() { foreach (Component c in Live()) Call(c, "OnApplicationQuit"); }

@@ -141,6 +141,8 @@ namespace UnityEngine
         public float xMax => x + width;
         public float yMin => y;
         public float yMax => y + height;
+
+        public override string ToString() => "(x:" + x.ToString("F2") + ", y:" + y.ToString("F2") + ", width:" + width.ToString("F2") + ", height:" + height.ToString("F2") + ")";
     }
 
     public struct Color
@@ -151,5 +153,7 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1) { }
 
         public static Color white => new Color(1, 1, 1, 1);
+
+        public override string ToString() => "RGBA(" + r.ToString("F2") + ", " + g.ToString("F2") + ", " + b.ToString("F2") + ", " + a.ToString("F2") + ")";
     }
 }
