@@ -30,8 +30,9 @@ public class DataController : MonoBehaviour {
 			dataController = this;
 			DontDestroyOnLoad(gameObject);
 		}else{
-			// Duplicates are destroyed but still load strings and data below.
+			// Duplicates are destroyed and load nothing, so the singleton's data stays current.
 			DestroyImmediate(gameObject);
+			return;
 		}
 		
 		loadStrings();
@@ -97,13 +98,12 @@ public class DataController : MonoBehaviour {
 		
 		Serializer.newGame();
 		Serializer.Save();
-		// The Load below rereads the file just saved, replacing currentGame, so userData points to
-		// the older object.
-		userData = GameData.currentGame;
 		
 		
 		Debug.Log("Resetting game data");
 		Serializer.Load();
+		// The Load above rereads the file just saved, replacing currentGame, so userData follows it.
+		userData = GameData.currentGame;
 		
 		PlayerPrefs.SetString("Language","English");
 	}

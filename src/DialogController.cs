@@ -128,6 +128,9 @@ public class DialogController : MonoBehaviour {
 
         _PageNumber = 0;
         _CorrectAnswers = 0;
+        _Questions = 0;
+        _QuizReward = 0;
+        _QuizStarted = false;
         _SeenBefore = false;
         _QuizPlayed = false;
         _EndConversation = false;

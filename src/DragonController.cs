@@ -269,7 +269,7 @@ using UnityEngine;
 		_breathClock = _breathDuration;
 		// Oxygen, UI and game data are updated only while oxygen is below the maximum.
 		if (_oxygen < _maxOxygen) {
-            _oxygen += o;
+            _oxygen = Mathf.Min(_oxygen + o, _maxOxygen);
 			_ui.updateOxygen (_oxygen);
             GameData.currentGame.dragonData.oxygen = _oxygen;
             

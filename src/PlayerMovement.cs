@@ -102,7 +102,7 @@ using UnityEngine;
 		if (idleTimer > 10f) {
 			// Past 10 seconds of idling, resetting the timer to 5 produces a new random offset
 			// every 5 seconds.
-			camOffset = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-1, 0));
+			camOffset = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-1f, 0f));
 			idleTimer = 5f;
 		}
 

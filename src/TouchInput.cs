@@ -107,8 +107,8 @@ public class TouchInput : MonoBehaviour {
 
 					}
 				}
-				//Touch Ended - check if its our touch 
-				if (Input.GetTouch (i).phase == TouchPhase.Ended) {
+				//Touch Ended or Canceled - check if its our touch 
+				if (Input.GetTouch (i).phase == TouchPhase.Ended || Input.GetTouch (i).phase == TouchPhase.Canceled) {
 					if (Input.GetTouch (i).fingerId == _stickTouchID) {	
 						disableControlStick ();
 					}

@@ -47,12 +47,11 @@ public class UIController : MonoBehaviour
 	}
 
 	public void updateGems (int m){
-		// At or above maxGems the actual number gets a plus, so 99 shows "99+" and 150 shows
-		// "150+".
+		// At or above maxGems the cap gets a plus, so 99 and 150 both show "99+".
 		if (m < maxGems) {
 			_gemCounter.GetComponent<Text> ().text = m.ToString ();
 		} else {
-			_gemCounter.GetComponent<Text> ().text = m+"+";
+			_gemCounter.GetComponent<Text> ().text = maxGems+"+";
 		}
 	}
 
@@ -60,7 +59,7 @@ public class UIController : MonoBehaviour
 		if (f < maxFood) {
 			_foodCounter.GetComponent<Text> ().text = f.ToString ();
 		} else {
-			_foodCounter.GetComponent<Text> ().text = f+"+";
+			_foodCounter.GetComponent<Text> ().text = maxFood+"+";
 		}
 	}
 }

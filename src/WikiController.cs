@@ -36,9 +36,9 @@ public class WikiController : MonoBehaviour
 		numberOfPages = wikiData.Count;
 		pageId = 0;
 		Debug.Log ("Page ID: "+pageId);
+		buttonUnlock.SetActive (false);
 		populateWiki ();
 		sound = GetComponent<AudioSource>();
-		buttonUnlock.SetActive (false);
 	}
 	
 	// Update is called once per frame

@@ -76,6 +76,22 @@ public class DialogTests : GameTest
         Assert.Equal("3 questions right! You earn 10 Gems!", TextOf("DialogText"));
         Assert.Equal(10, Saved.playerData.gems);
     }
+
+    [Fact]
+    public void AQuizClosedPartWayCarriesNothingIntoTheNextOpening()
+    {
+        Start("scene Level1", "frames 1", "call DialogController beginConversation 20 Dragon true", "click NextButton");
+        Answer(true);
+        Play("click NextButton", "click NextButton");
+        Answer(true);
+        Answer(true);
+        Play("click CloseButton", "call DialogController beginConversation 20 Dragon true", "click NextButton");
+        Answer(true);
+        Assert.Equal("Right!", TextOf("DialogText"));
+        Assert.Equal(0, Dragon._gems);
+        Play("click CloseButton", "call DialogController beginConversation 20 Dragon true");
+        Assert.True(Active("DialogPanel"));
+    }
 }
 
 public class QuizTests : GameTest

@@ -25,8 +25,11 @@ public class SaveTests : GameTest
         Play("scene Aquarium");
         Assert.Equal(9, Saved.playerData.gems);
         Data.playerData.gems = 10;
-        Engine.Quit();
+        Play("scene Menu");
         Assert.Equal(10, Saved.playerData.gems);
+        Data.playerData.gems = 11;
+        Engine.Quit();
+        Assert.Equal(11, Saved.playerData.gems);
     }
 
     [Fact]
