@@ -44,7 +44,7 @@ public class EndSceneDragonMovement : MonoBehaviour {
 	Vector3 getRandomTarget(){
 		float x = Random.Range (_bounds.xMin, _bounds.xMax);
 		float y = Random.Range (_bounds.yMin, _bounds.yMax);
-		Vector3 target = new Vector3 (x, y, Random.Range(0.5f, 2.5f));;
+		Vector3 target = new Vector3 (x, y, Random.Range(0.5f, 2.5f));
 		return target;
 	}
 

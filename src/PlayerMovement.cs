@@ -50,7 +50,7 @@ using UnityEngine;
 		}
 
 		float topSpeed = _topSpeed;
-		float acceleration = _acceleration;;
+		float acceleration = _acceleration;
 		// During a dash the cap rises by _dashBoost and acceleration triples.
 		if (_dashTimer > 0) {
 			topSpeed += _dashBoost;
