@@ -327,7 +327,7 @@ public class DialogController : MonoBehaviour {
             // a question needing a response.
             if (_ShowResult) {
 
-                string doubleYou = " Gems!";
+                string gemWord = " Gems!";
 
                 if (_Questions > 0) {
                     // Reward scales by the share right, truncated; e.g. reward 10 with 2 of 3
@@ -335,7 +335,7 @@ public class DialogController : MonoBehaviour {
                     int amount = (int)(_QuizReward * ((float)_CorrectAnswers / (float)_Questions));
 
                     if (amount == 1) {
-                        doubleYou = " Gem!";
+                        gemWord = " Gem!";
                     }
 
                     string plural = "questions";
@@ -345,7 +345,7 @@ public class DialogController : MonoBehaviour {
                     }
 
                     text = text.Replace("%result%", _CorrectAnswers.ToString() + " " + plural + " right!");
-                    text = text.Replace("%amount%", amount.ToString() + doubleYou);
+                    text = text.Replace("%amount%", amount.ToString() + gemWord);
 
                     if (amount > 0) {
                         _dragonController.addGems(amount);
