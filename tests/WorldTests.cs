@@ -61,7 +61,7 @@ public class TriggerTests : GameTest
     public void EndTriggerAndTriggerTesterLog()
     {
         StringWriter log = new StringWriter();
-        System.IO.TextWriter error = System.Console.Error;
+        TextWriter error = System.Console.Error;
         System.Console.SetError(log);
         try
         {
@@ -173,9 +173,8 @@ public class LookTests : GameTest
     [Fact]
     public void TheLevelFadesInFromBlackAndFadeOutDarkensOverItsTime()
     {
-        UnityEngine.UI.Image fade = null;
         Start("scene Level1", "frames 1");
-        fade = Get<UnityEngine.UI.Image>("Fade");
+        UnityEngine.UI.Image fade = Get<UnityEngine.UI.Image>("Fade");
         Assert.Equal(1 - 1 / 45f, fade.color.a, 3);
         Play("frames 45");
         Assert.Equal(0, fade.color.a);
